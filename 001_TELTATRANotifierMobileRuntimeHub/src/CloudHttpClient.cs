@@ -11,6 +11,7 @@ using Polly;
 using TELTATRA.BusinessCore.Helpers;
 using TELTATRA.Notifier.Mobile.Runtime.HubCommon.Contracts;
 using TELTATRA.Notifier.Mobile.Runtime.HubCommon.Dto;
+using Logger = TELTATRA.BusinessCore.Helpers.Logger;
 
 namespace TELTATRA.Notifier.Mobile.Runtime.HubCommon
 {
