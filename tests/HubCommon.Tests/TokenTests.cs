@@ -20,6 +20,7 @@ namespace TELTATRA.Notifier.Mobile.Runtime.HubCommon.Tests
         public async Task EmptyUsernameOrPassword_GivesTheEmptyMessageWithoutSigningIn()
         {
             var empty = BusinessCore.Resources.StringResources.Message_InvalidGatewayUsernamePasswordEmpty;
+            Assert.NotEmpty(empty);
             using (var token = new Token(Gateway(" ", "secret")))
             {
                 var response = await token.GetAccessToken(false);
