@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using TELTATRA.Notifier.Mobile.Runtime.HubCommon.Dto;
 using Xunit;
