@@ -290,6 +290,8 @@ namespace TELTATRA.Notifier.Mobile.Runtime.HubCommon
                 .HandleResult<HttpResponseMessage>(message => message.StatusCode == HttpStatusCode.Unauthorized)
                 .RetryAsync(1, async (message, retryCount, context) =>
                 {
+                    // Release the connection that the discarded 401 answer still holds
+                    message.Result?.Dispose();
                     // NOTE: To avoid ActiveDirectory timing issues (like 20-40 sec ut), previously
                     // acquired access token is regenerated before a retry
                     await UpdateAuthenticationToken(request);
